@@ -109,13 +109,13 @@ namespace MP3FileDB
             {
 				// Paths are relative to the working directory. Image.FromFile throws if any file
 				// is missing, which stops construction.
-				btnIcons.Images.Add(Image.FromFile(@"Images\"+btnFileNames[i]));
+				btnIcons.Images.Add(Image.FromFile(Path.Combine("Images", btnFileNames[i])));
             }
             // Create and populate the folder icon list from the image files.
             folderTreeIcons = new ImageList();
             for (int i = 0; i < IconFileNames.Length; i++)
             {
-				folderTreeIcons.Images.Add(Image.FromFile(@"Images\"+IconFileNames[i]));
+				folderTreeIcons.Images.Add(Image.FromFile(Path.Combine("Images", IconFileNames[i])));
             }
 			
 			//Set toolbar location and image list
