@@ -296,8 +296,9 @@ namespace MP3FileDB
 		private void Node_Select(object sender, TreeViewEventArgs e)
 		{
 			progressBar1.Visible = false;
-			dataGrid1.DataMember = "";
-			dataGrid1.DataSource = null;
+			// Source and member are set in one call: bound to the DataSet alone for a moment,
+			// Mono's grid drops the table style's columns.
+			dataGrid1.SetDataBinding(null, "");
 			btnSaveDesc.Visible = false;
 			try
 			{
@@ -330,8 +331,7 @@ namespace MP3FileDB
 					DataSet ds = workflow.getFileDS(path);
 					if (ds != null)
 					{
-						dataGrid1.DataSource = ds;
-						dataGrid1.DataMember = "MP3FileDesc";
+						dataGrid1.SetDataBinding(ds, "MP3FileDesc");
 						setCustomDataTableStyle();
 						dataGrid1.ReadOnly = false;
 						CurrencyManager cm = (CurrencyManager)BindingContext[dataGrid1.DataSource, dataGrid1.DataMember];
@@ -393,8 +393,7 @@ namespace MP3FileDB
 			}
 			if (ds != null)
 			{
-				dataGrid1.DataSource = ds;
-				dataGrid1.DataMember = "MP3FileDesc";
+				dataGrid1.SetDataBinding(ds, "MP3FileDesc");
 				dataGrid1.ReadOnly = true;
 				setCustomDataTableStyle();
 				setFTToolButtons();

@@ -269,7 +269,7 @@ namespace MP3FileDB
 
 				// read remaining file data into byte array
 				byte[] fileData = new byte[oldFileLength];
-				fs.Read(fileData, 0, (int)oldFileLength);
+				int fileDataLength = fs.Read(fileData, 0, (int)oldFileLength);
 
 				// check for footer flag
 				if (tagFlags[3])
@@ -289,13 +289,13 @@ namespace MP3FileDB
 				fs.SetLength(0);
 
 				// set fs 
-				fs.SetLength(bytesAL.Count + oldFileLength);
+				fs.SetLength(bytesAL.Count + fileDataLength);
 
 				// write v2 tag 
 				fs.Write(v2NewTag, 0, bytesAL.Count);
 
 				// write file mpeg data
-				fs.Write(fileData, 0, (int)oldFileLength);
+				fs.Write(fileData, 0, fileDataLength);
 			}
 
 			writeNewFile = false;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,35 @@ namespace MP3FileDB.Tests
 		public static T Get<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, Any).GetValue(owner);
+		}
+
+		/// <summary>
+		/// Opens the main window, as Main does, with the working directory where its Images are.
+		/// </summary>
+		public static MP3FileDBForm Open()
+		{
+			var form = new MP3FileDBForm();
+			form.Show();
+			return form;
+		}
+
+		/// <summary>
+		/// Adds a node for the path under My Computer, with the node-type code the form gives it
+		/// (3 folder, 4 MP3 file, 5 catalogue), and selects it as a click in the tree does.
+		/// </summary>
+		public static TreeNode Select(MP3FileDBForm form, string path, int imageIndex)
+		{
+			TreeView tree = Get<TreeView>(form, "folderTree");
+			var node = new TreeNode(path) { Tag = path, ImageIndex = imageIndex, SelectedImageIndex = imageIndex };
+			tree.Nodes[0].Nodes.Add(node);
+			tree.SelectedNode = node;
+			Application.DoEvents();
+			return node;
+		}
+
+		public static string Status(MP3FileDBForm form)
+		{
+			return Get<Label>(form, "lblMessage").Text;
 		}
 
 		public static object Call(object owner, string name, params object[] args)
