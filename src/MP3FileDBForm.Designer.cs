@@ -28,7 +28,7 @@ namespace MP3FileDB
 			this.menuHelp = new System.Windows.Forms.MenuItem();
 			this.menuHelpPgm = new System.Windows.Forms.MenuItem();
 			this.menuHelpAbout = new System.Windows.Forms.MenuItem();
-			this.toolBar1 = new System.Windows.Forms.ToolBar();
+			this.toolBar1 = new MP3FileDB.FocuslessToolBar();
 			this.tlView = new System.Windows.Forms.ToolBarButton();
 			this.tlCreate = new System.Windows.Forms.ToolBarButton();
 			this.tlPlay = new System.Windows.Forms.ToolBarButton();
@@ -556,5 +556,18 @@ namespace MP3FileDB
 
 		}
 		#endregion
+	}
+
+	/// <summary>
+	/// Windows' toolbar never takes the focus, and delete_OnClick routes the toolbar's Delete by
+	/// the control that has it. Mono's ToolBar takes the focus when clicked, so this one is made
+	/// not selectable.
+	/// </summary>
+	internal class FocuslessToolBar : System.Windows.Forms.ToolBar
+	{
+		public FocuslessToolBar()
+		{
+			SetStyle(System.Windows.Forms.ControlStyles.Selectable, false);
+		}
 	}
 }

@@ -323,7 +323,6 @@ namespace MP3FileDB
 					{
 						createFileNodes(e.Node);
 					}
-					folderTree.EndUpdate();
 				}
 				else if (File.Exists(path) && path.ToUpper().EndsWith(".MP3"))
 				{
@@ -337,7 +336,9 @@ namespace MP3FileDB
 						CurrencyManager cm = (CurrencyManager)BindingContext[dataGrid1.DataSource, dataGrid1.DataMember];
 						((DataView)cm.List).AllowNew = false;
 						((DataView)cm.List).AllowDelete = false;
-						
+						// Mono's grid takes the focus when it is bound; the tree keeps it, as
+						// delete_OnClick expects of a selected file.
+						folderTree.Focus();
 					}
 					setLabel(workflow.error, workflow.message);
 					// Selecting an MP3 adds it to the playlist only while the playlist is shown
@@ -368,6 +369,8 @@ namespace MP3FileDB
 			{
 				setFTToolButtons();
 				this.Cursor = Cursors.Default;
+				// A listing that fails part way must not leave the tree frozen.
+				folderTree.EndUpdate();
 				// This runs for every outcome, so selecting a folder always ends with the plural
 				// grid title.
 				if (Directory.Exists(path))
@@ -558,7 +561,9 @@ namespace MP3FileDB
 			setLabel(workflow.error, message);
 			if (dataGrid1.VisibleRowCount > 0)
 			{
-				dataGrid1.Select(dataGrid1.CurrentRowIndex);
+				// The list's position, which .NET's CurrentRowIndex follows: Mono's grid keeps the
+				// deleted last row's index there.
+				dataGrid1.Select(BindingContext[dataGrid1.DataSource, dataGrid1.DataMember].Position);
 			}
 			else
 			{
@@ -665,7 +670,9 @@ namespace MP3FileDB
 					// Removing from the end and stopping at the first name that is not a file
 					// therefore strips only the file nodes.
 					string fileFilter = folderTree.SelectedNode.LastNode.Text.ToUpper();
-					foreach (TreeNode node in folderTree.SelectedNode.Nodes)
+					// One pass per child; a foreach over the nodes being removed stops early
+					// under Mono.
+					for (int i = folderTree.SelectedNode.Nodes.Count; i > 0; i--)
 					{
 						fileFilter = folderTree.SelectedNode.LastNode.Text.ToUpper();
 						if (fileFilter.EndsWith(".XML") || fileFilter.EndsWith(".MP3"))

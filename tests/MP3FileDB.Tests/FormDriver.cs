@@ -44,6 +44,36 @@ namespace MP3FileDB.Tests
 			return node;
 		}
 
+		/// <summary>Selects the child node that the form listed for the named file.</summary>
+		public static TreeNode SelectChild(MP3FileDBForm form, TreeNode parent, string name)
+		{
+			TreeNode node = parent.Nodes[Array.IndexOf(Children(parent), name)];
+			node.TreeView.SelectedNode = node;
+			Application.DoEvents();
+			return node;
+		}
+
+		/// <summary>
+		/// Clicks a toolbar button: the left button goes down and up over it, as the mouse does,
+		/// and toolBar1 raises ButtonClick.
+		/// </summary>
+		public static void Press(MP3FileDBForm form, string button)
+		{
+			ToolBar toolBar = Get<ToolBar>(form, "toolBar1");
+			System.Drawing.Rectangle bounds = Get<ToolBarButton>(form, button).Rectangle;
+			IntPtr at = (IntPtr)(((bounds.Top + bounds.Height / 2) << 16) | (bounds.Left + bounds.Width / 2));
+			MethodInfo wndProc = typeof(ToolBar).GetMethod("WndProc", Any);
+			foreach (int message in new[] { 0x201, 0x202 })
+				wndProc.Invoke(toolBar, new object[] { Message.Create(toolBar.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at) });
+			Application.DoEvents();
+		}
+
+		/// <summary>The children's texts, each cut to the part after its last path separator.</summary>
+		public static string[] Children(TreeNode node)
+		{
+			return node.Nodes.Cast<TreeNode>().Select(n => n.Text.Substring(n.Text.LastIndexOfAny(new[] { '/', '\\' }) + 1)).ToArray();
+		}
+
 		public static string Status(MP3FileDBForm form)
 		{
 			return Get<Label>(form, "lblMessage").Text;
