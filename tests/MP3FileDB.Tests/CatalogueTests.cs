@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -69,6 +70,25 @@ namespace MP3FileDB.Tests
 				FormDriver.Get<RadioButton>(form, "rbViewMP3DB").PerformClick();
 				Assert.Equal(5, folder.Nodes.Count);
 				Assert.Equal("MP3FileDB.xml", FormDriver.Children(folder).Last());
+			}
+		}
+
+		[Fact]
+		public void ToolbarOffersWhatTheSelectedKindOfNodeAllows()
+		{
+			string dir = Folder("a.mp3");
+			File.WriteAllText(Catalogue(dir), "<MP3FileDB />");
+			using (MP3FileDBForm form = FormDriver.Open())
+			{
+				string[] buttons = { "tlView", "tlCreate", "tlPlay", "tlAppend", "tlDelete", "tlRefresh" };
+				Func<bool[]> enabled = () => buttons.Select(b => FormDriver.Get<ToolBarButton>(form, b).Enabled).ToArray();
+				Assert.Equal(new[] { false, false, false, false, false, false }, enabled());
+				TreeNode folder = FormDriver.Select(form, dir, 3);
+				Assert.Equal(new[] { true, true, false, false, true, true }, enabled());
+				FormDriver.SelectChild(form, folder, "a.mp3");
+				Assert.Equal(new[] { false, false, true, true, true, true }, enabled());
+				FormDriver.SelectChild(form, folder, "MP3FileDB.xml");
+				Assert.Equal(new[] { true, false, false, false, true, true }, enabled());
 			}
 		}
 
