@@ -126,7 +126,8 @@ namespace MP3FileDB.Tests
 			Assert.Equal("File description edit successful", Save(path, 6, ""));
 			byte[] file = File.ReadAllBytes(path);
 			Assert.False(Holds(file, "TRCK"));
-			Assert.Equal(new[] { "Song", "" }, new[] { Reread(path).Title, Reread(path).Track });
+			MP3FileDesc d = Reread(path);
+			Assert.Equal(new[] { "Song", "" }, new[] { d.Title, d.Track });
 		}
 	}
 }
