@@ -194,11 +194,11 @@ namespace MP3FileDB
 		private void createDirNodes(TreeNode parentNode, string[] dirs)
 		{
 			path = parentNode.Tag.ToString();
-			// path is normalised to end in a backslash. path is the form-wide current path, so
+			// path is normalised to end in the folder separator. path is the form-wide current path, so
 			// this also changes what later actions use.
-			if (path.Substring(path.Length-1) != @"\")
+			if (path.Substring(path.Length-1) != Path.DirectorySeparatorChar.ToString())
 			{
-				path = path + @"\";
+				path = path + Path.DirectorySeparatorChar;
 			}
 			TreeNode node;
 			//Creates TreeView node for each directory
@@ -208,7 +208,7 @@ namespace MP3FileDB
 				if ((File.GetAttributes(dir) & FileAttributes.Hidden) != FileAttributes.Hidden)
 				{
 					node = new TreeNode();
-					node.Text = dir.Substring(dir.LastIndexOf(@"\")+1);
+					node.Text = dir.Substring(dir.LastIndexOf(Path.DirectorySeparatorChar)+1);
 					node.Tag = dir;
 					node.ImageIndex = 3;
 					node.SelectedImageIndex = 2;
@@ -229,9 +229,9 @@ namespace MP3FileDB
 		private void createFileNodes(TreeNode parentNode)
 		{
 			path = parentNode.Tag.ToString();
-			if (path.Substring(path.Length-1) != @"\")
+			if (path.Substring(path.Length-1) != Path.DirectorySeparatorChar.ToString())
 			{
-				path = path + @"\";
+				path = path + Path.DirectorySeparatorChar;
 			}
 			TreeNode node;
 			//Creates TreeView node for file (mp3 or xml)
@@ -240,7 +240,7 @@ namespace MP3FileDB
 				foreach (string file in Directory.GetFiles(path, "*.mp3"))
 				{
 					node = new TreeNode();
-					node.Text = file.Substring(file.LastIndexOf(@"\")+1);
+					node.Text = file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar)+1);
 					node.Tag = file;
 					node.ImageIndex = 4;
 					node.SelectedImageIndex = 4;
@@ -251,7 +251,7 @@ namespace MP3FileDB
 				foreach (string file in Directory.GetFiles(path, "MP3FileDB.xml"))
 				{
 					node = new TreeNode();
-					node.Text = file.Substring(file.LastIndexOf(@"\")+1);
+					node.Text = file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar)+1);
 					node.Tag = file;
 					node.ImageIndex = 5;
 					node.SelectedImageIndex = 5;
@@ -275,7 +275,7 @@ namespace MP3FileDB
 				foreach (string file in Directory.GetFiles(path, fileName))
 				{
 					node = new TreeNode();
-					node.Text = file.Substring(file.LastIndexOf(@"\")+1);
+					node.Text = file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar)+1);
 					node.Tag = file;
 					node.ImageIndex = imageInt;
 					node.SelectedImageIndex = imageInt;
@@ -1226,7 +1226,7 @@ namespace MP3FileDB
 		}
 		private void addPlaylist()
 		{
-			playlistItems.Add(new PlaylistItem(path.Substring(path.LastIndexOf(@"\")+1),path));
+			playlistItems.Add(new PlaylistItem(path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar)+1),path));
 			bool selected;
 			if (lstPlaylist.SelectedItems.Count > 0)
 			{
@@ -1380,7 +1380,7 @@ namespace MP3FileDB
 						else
 						{
 							sw.WriteLine("[playlist]");
-							int poslast = dialog.FileName.LastIndexOf(@"\")+1;
+							int poslast = dialog.FileName.LastIndexOf(Path.DirectorySeparatorChar)+1;
 							// The name is the file name without its four-character extension. For
 							// C:\Lists\road.pls, poslast is 9 and the length is 17 - 9 - 4 = 4,
 							// giving "road".
@@ -1424,7 +1424,7 @@ namespace MP3FileDB
 					if (dialog.FileName.ToUpper().EndsWith(".M3U"))
 					{
 						initializePlaylist();
-						int position = dialog.FileName.LastIndexOf(@"\")+1;
+						int position = dialog.FileName.LastIndexOf(Path.DirectorySeparatorChar)+1;
 						lblPlaylistName.Text = dialog.FileName.Substring(position,dialog.FileName.Length-position-4);
 						line = sr.ReadLine();
 						lstPlaylist.BeginUpdate();
@@ -1432,10 +1432,10 @@ namespace MP3FileDB
 						{
 							// Lines starting with '#' and blank lines are skipped. Each remaining
 							// line is a path whose display text is the part after the last
-							// backslash.
+							// folder separator.
 							if (!line.StartsWith("#") && line != "")
 							{
-								playlistItems.Add(new PlaylistItem(line.Substring(line.LastIndexOf(@"\")+1),line));
+								playlistItems.Add(new PlaylistItem(line.Substring(line.LastIndexOf(Path.DirectorySeparatorChar)+1),line));
 							}
 							line = sr.ReadLine();
 						}
@@ -1457,7 +1457,7 @@ namespace MP3FileDB
 							if (line.ToUpper().StartsWith("FILE"))
 							{
 								line = line.Substring(line.LastIndexOf("=")+1);
-								playlistItems.Add(new PlaylistItem(line.Substring(line.LastIndexOf(@"\")+1),line));
+								playlistItems.Add(new PlaylistItem(line.Substring(line.LastIndexOf(Path.DirectorySeparatorChar)+1),line));
 							}
 							line = sr.ReadLine();
 						}

@@ -77,7 +77,7 @@ namespace MP3FileDB {
 			}
 			catch {
 				rdrMessage = "Unable to read MP3 file!";
-				file = path.Substring(path.LastIndexOf(@"\") + 1);
+				file = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				
 				setFields("TIT2", "");
 				setFields("TPE1", "");
@@ -240,7 +240,7 @@ namespace MP3FileDB {
 		}
 	
 		private void initializeFrameFields(string path) {
-			file = path.Substring(path.LastIndexOf(@"\") + 1);
+			file = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			frameString1 = "";
 			frameString2 = "";
 			frameString3 = "";

@@ -28,7 +28,7 @@ namespace MP3FileDB.Tests
 		{
 			var doc = new XmlDocument();
 			doc.Load(Catalogue(dir));
-			return doc.SelectNodes("//File").Cast<XmlNode>().Select(n => Path.GetFileName(n.InnerText)).ToArray();
+			return doc.SelectNodes("//File").Cast<XmlNode>().Select(n => n.InnerText).ToArray();
 		}
 
 		[Fact]
@@ -104,6 +104,26 @@ namespace MP3FileDB.Tests
 				Assert.Equal(new[] { "a.mp3", "b.mp3" }, Entries(dir).OrderBy(n => n));
 				Assert.Equal(1, FormDriver.Children(folder).Count(n => n == "MP3FileDB.xml"));
 				Assert.Equal(3, folder.Nodes.Count);
+			}
+		}
+
+		[Fact]
+		public void CatalogueMadeAfterBrowsingBackToTheFolderMatchesItsListedFiles()
+		{
+			string dir = Folder("a.mp3", "b.mp3");
+			using (MP3FileDBForm form = FormDriver.Open())
+			{
+				TreeNode folder = FormDriver.Select(form, dir, 3);
+				FormDriver.SelectChild(form, folder, "a.mp3");
+				folder.TreeView.SelectedNode = folder;
+				FormDriver.Press(form, "tlCreate");
+				Assert.Equal(new[] { "a.mp3", "b.mp3" }, Entries(dir).OrderBy(n => n));
+				FormDriver.SelectChild(form, folder, "a.mp3");
+				FormDriver.Press(form, "tlAppend");
+				Assert.Equal("File entry already exists", FormDriver.Status(form));
+				FormDriver.Press(form, "tlDelete");
+				Assert.Equal("File entry delete successful", FormDriver.Status(form));
+				Assert.Equal(new[] { "b.mp3" }, Entries(dir));
 			}
 		}
 
@@ -194,7 +214,7 @@ namespace MP3FileDB.Tests
 				FormDriver.Press(form, "tlCreate");
 				FormDriver.Press(form, "tlView");
 				DataGrid grid = FormDriver.Get<DataGrid>(form, "dataGrid1");
-				string last = Path.GetFileName((string)grid[2, 0]);
+				string last = (string)grid[2, 0];
 				grid.Focus();
 				grid.CurrentRowIndex = 2;
 				FormDriver.Press(form, "tlDelete");

@@ -68,10 +68,10 @@ namespace MP3FileDB.Tests
 			Application.DoEvents();
 		}
 
-		/// <summary>The children's texts, each cut to its file name.</summary>
+		/// <summary>The children's texts.</summary>
 		public static string[] Children(TreeNode node)
 		{
-			return node.Nodes.Cast<TreeNode>().Select(n => System.IO.Path.GetFileName(n.Text)).ToArray();
+			return node.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
 		}
 
 		public static string Status(MP3FileDBForm form)

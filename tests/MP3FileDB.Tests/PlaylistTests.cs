@@ -11,7 +11,7 @@ namespace MP3FileDB.Tests
 		static string[] Items(MP3FileDBForm form)
 		{
 			return FormDriver.Get<ListBox>(form, "lstPlaylist").Items.Cast<PlaylistItem>()
-				.Select(item => System.IO.Path.GetFileName(item.PathItem)).ToArray();
+				.Select(item => item.DisplayItem).ToArray();
 		}
 
 		[Fact]
