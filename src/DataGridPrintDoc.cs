@@ -86,7 +86,7 @@ namespace MP3FileDB{
 
             x = (e.PageSettings.Margins.Left);
             y = (e.PageSettings.Margins.Top);
-            Brush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
 
             x = e.PageSettings.Margins.Left;
             y = e.PageSettings.Margins.Top;
@@ -109,7 +109,7 @@ namespace MP3FileDB{
             // page stopped; OnBeginPrint resets it to zero for every new print job.
             for (rowIndex = currentPrintRow; (rowIndex <= dataRowCount - 1);
                 rowIndex++){
-                if (fromPage == 0 || (pageNo >= fromPage && pageNo <= toPage)){
+                if (fromPage == 0 || (pageNo >= fromPage && (pageNo <= toPage || toPage == 0))){
                     // A row is drawn only if ten line heights still fit above the bottom margin,
                     // which leaves room for the eight field lines, the extra Comment line and the
                     // page label.
@@ -169,7 +169,7 @@ namespace MP3FileDB{
         /// </summary>
         /// <param name="e"></param>
         private void printFileDescRows (PrintPageEventArgs e){
-            Brush drawBrush = new SolidBrush(Color.Black);
+            Brush drawBrush = Brushes.Black;
 
             // Each column becomes its own line with the header on the left and the value 65 units
             // to the right. A Comment column also gets an extra blank line below it.

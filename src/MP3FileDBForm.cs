@@ -35,6 +35,8 @@ namespace MP3FileDB
 		private System.Windows.Forms.TreeNode rootNode;
 		private string path;
 		private ArrayList playlistItems;
+		// One font for every owner-drawn playlist row, made once rather than per drawn item.
+		private Font playlistFont = new Font("Microsoft Sans Serif",8.25f,FontStyle.Regular);
 		private System.Windows.Forms.DataGrid dataGrid1;
 		private System.Windows.Forms.Label lblMessage;
 		private System.Windows.Forms.Label labelGrid;
@@ -416,6 +418,7 @@ namespace MP3FileDB
 			//If there are mp3 files in the directory, create the database
 			if (mp3FileNameCount > 0)
 			{
+				FileStream fs = null;
 				try
 				{
 					Cursor = Cursors.WaitCursor;
@@ -426,7 +429,7 @@ namespace MP3FileDB
 					// FileMode.Create replaces any existing catalogue in this folder.
 					// FileShare.None keeps other processes out while the stream is open, and the
 					// buffer is 64 KB.
-					FileStream fs = new FileStream(path+@"\MP3FileDB.xml", System.IO.FileMode.Create,
+					fs = new FileStream(path+@"\MP3FileDB.xml", System.IO.FileMode.Create,
 						FileAccess.Write,System.IO.FileShare.None,65536);
 					MP3XMLWriter Writer = new MP3XMLWriter(path,fs);
 					Writer.Formatting = System.Xml.Formatting.Indented;
@@ -452,8 +455,13 @@ namespace MP3FileDB
 					setLabel(false, "Database creation successful");
 					progressBar1.Value = progressBar1.Maximum;
 				}
-				catch
+				catch (Exception ex)
 				{
+					if (fs != null)
+					{
+						fs.Close();
+					}
+					setLabel(true,ex.Message);
 				}
 			}
 			else
@@ -688,11 +696,15 @@ namespace MP3FileDB
 				//Refresh tree nodes
 				folderTree.BeginUpdate();                
 				createFileNodes(folderTree.SelectedNode);
-				folderTree.EndUpdate();
 			}
 			catch (Exception ex)
 			{
 				setLabel(true,ex.Message);
+			}
+			finally
+			{
+				// A listing that fails part way must not leave the tree frozen.
+				folderTree.EndUpdate();
 			}
 		}
 
@@ -833,8 +845,12 @@ namespace MP3FileDB
 			if (e.Button == MouseButtons.Right)
 			{
 				TreeNode node = folderTree.GetNodeAt(e.X, e.Y);
-				// Right-clicking selects the node under the cursor so the context menu acts on it.
-				folderTree.SelectedNode = node;
+				// Right-clicking selects the node under the cursor so the context menu acts on it;
+				// on empty space the selected node stays.
+				if (node != null)
+				{
+					folderTree.SelectedNode = node;
+				}
 				displBrowserContextMenu();
 			}
 		}
@@ -945,15 +961,22 @@ namespace MP3FileDB
 							Cursor = Cursors.WaitCursor;
 							// Node_Select only fills nodes that have no children, so the children
 							// are cleared and rebuilt here directly.
-							folderTree.SelectedNode.Nodes.Clear(); //Clear treenodes from selectednode
-							string[] dirs = Directory.GetDirectories(path);
-							if (dirs.Length > 0)
+							try
 							{
-								createDirNodes(folderTree.SelectedNode, dirs);
+								folderTree.SelectedNode.Nodes.Clear(); //Clear treenodes from selectednode
+								string[] dirs = Directory.GetDirectories(path);
+								if (dirs.Length > 0)
+								{
+									createDirNodes(folderTree.SelectedNode, dirs);
+								}
+								if (Directory.GetFiles(path).Length > 0)
+								{
+									createFileNodes(folderTree.SelectedNode);
+								}
 							}
-							if (Directory.GetFiles(path).Length > 0)
+							catch (Exception ex)
 							{
-								createFileNodes(folderTree.SelectedNode);
+								setLabel(true,ex.Message);
 							}
 							folderTree.EndUpdate();
 							Cursor = Cursors.Default;
@@ -1410,6 +1433,7 @@ namespace MP3FileDB
 
 		private void menuPlaylistOpen_Click(object sender, System.EventArgs e)
 		{
+			StreamReader sr = null;
 			try
 			{
 				OpenFileDialog dialog = new OpenFileDialog();
@@ -1418,7 +1442,7 @@ namespace MP3FileDB
 				if (result == DialogResult.OK)
 				{
 					FileStream fs = File.OpenRead(dialog.FileName);
-					StreamReader sr = new StreamReader(fs);
+					sr = new StreamReader(fs);
 					string line = "";
 					playlistItems = new ArrayList();
 					if (dialog.FileName.ToUpper().EndsWith(".M3U"))
@@ -1485,6 +1509,13 @@ namespace MP3FileDB
 			catch (System.Exception ex)
 			{
 				setLabel(true,ex.Message);
+			}
+			finally
+			{
+				if (sr != null)
+				{
+					sr.Close();
+				}
 			}
 		}
 		private void initializePlaylist()
@@ -1924,28 +1955,28 @@ namespace MP3FileDB
 				// nor the arrow buttons have focus, and highlighted when one of them does.
 				if (lstPlaylist.SelectedIndex == e.Index && !lstPlaylist.ContainsFocus && !btnUp.ContainsFocus && !btnDown.ContainsFocus)
 				{
-					e.Graphics.FillRectangle(new SolidBrush(SystemColors.Control),e.Bounds);
+					e.Graphics.FillRectangle(SystemBrushes.Control,e.Bounds);
 				}
 				else if (lstPlaylist.SelectedIndex == e.Index)
 				{
-					e.Graphics.FillRectangle(new SolidBrush(SystemColors.Highlight),e.Bounds);
+					e.Graphics.FillRectangle(SystemBrushes.Highlight,e.Bounds);
 				}
 				else
 				{
-					e.Graphics.FillRectangle(new SolidBrush(SystemColors.Window),e.Bounds);
+					e.Graphics.FillRectangle(SystemBrushes.Window,e.Bounds);
 				}
 				PlaylistItem item = (PlaylistItem)lstPlaylist.Items[e.Index];
 				string itemString = item.DisplayItem;
 				//Draw selected items in their respective color based on whether focused or not
-				if ((lstPlaylist.SelectedIndex == e.Index && lstPlaylist.ContainsFocus) || (btnUp.ContainsFocus || btnDown.ContainsFocus))
+				if (lstPlaylist.SelectedIndex == e.Index && (lstPlaylist.ContainsFocus || btnUp.ContainsFocus || btnDown.ContainsFocus))
 				{
-					e.Graphics.DrawString(itemString,new Font("Microsoft Sans Serif",8.25f,FontStyle.Regular),
-						new SolidBrush(SystemColors.HighlightText),e.Bounds);
+					e.Graphics.DrawString(itemString,playlistFont,
+						SystemBrushes.HighlightText,e.Bounds);
 				}
-				else if (!btnUp.ContainsFocus && !btnDown.ContainsFocus)
+				else
 				{
-					e.Graphics.DrawString(itemString,new Font("Microsoft Sans Serif",8.25f,FontStyle.Regular),
-						new SolidBrush(SystemColors.WindowText),e.Bounds);
+					e.Graphics.DrawString(itemString,playlistFont,
+						SystemBrushes.WindowText,e.Bounds);
 				}
 			}
 		}

@@ -31,8 +31,9 @@ namespace MP3FileDB {
 		}
 
 		private void readTag(string path) {
+			FileStream	fs = null;
 			try {
-				FileStream	fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 65536);
+				fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 65536);
 				byte[]		bytes = new byte[128];				
 						
 				// Only the first five bytes are needed here: the "ID3" marker and the two version
@@ -76,6 +77,9 @@ namespace MP3FileDB {
 				fs.Close();
 			}
 			catch {
+				if(fs != null) {
+					fs.Close();
+				}
 				rdrMessage = "Unable to read MP3 file!";
 				file = path.Substring(path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				
@@ -323,9 +327,9 @@ namespace MP3FileDB {
 
 					case "TT2":
 
-					// v2.2 frame header is 6 bytes: 3-byte name and 3-byte size, combined here
-					// seven bits per byte.
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					// v2.2 frame header is 6 bytes: 3-byte name and 3-byte size, a plain 24-bit
+					// number.
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 
 					frameDescriptions.Add("TIT2");
@@ -340,7 +344,7 @@ namespace MP3FileDB {
 	
 					case "TP1":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 						
 					frameDescriptions.Add("TPE1");
@@ -353,7 +357,7 @@ namespace MP3FileDB {
 
 					case "TAL":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 						
 					frameDescriptions.Add("TALB");
@@ -366,7 +370,7 @@ namespace MP3FileDB {
 
 					case "TYE":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 
 					frameDescriptions.Add("TYER");
@@ -379,7 +383,7 @@ namespace MP3FileDB {
 
 					case "TCO":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 
 					frameDescriptions.Add("TCON");
@@ -392,7 +396,7 @@ namespace MP3FileDB {
 	
 					case "TRK":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 
 					frameDescriptions.Add("TRCK");
@@ -405,7 +409,7 @@ namespace MP3FileDB {
 
 					case "COM":
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					offSet = i + 6;
 
 					frameDescriptions.Add("COMM");
@@ -417,7 +421,7 @@ namespace MP3FileDB {
 					
 					default:
 
-					v2FrameSize = frames[i+5] + (frames[i+4] << 7) + (frames[i+3] << 14);
+					v2FrameSize = frames[i+5] + (frames[i+4] << 8) + (frames[i+3] << 16);
 					// Unrecognised frames are skipped by their size, not byte by byte.
 					i += v2FrameSize + 5;
 				
@@ -435,6 +439,8 @@ namespace MP3FileDB {
 			string		frameCharString0, frameCharString1, frameCharString2,
 						frameCharString3, frameName;
 			int			v2FrameSize;
+			// v2.3 frame sizes are plain 32-bit numbers; v2.4 ones are sync-safe, seven bits per byte.
+			int			sizeBits = version.StartsWith("2.3") ? 8 : 7;
 
 			for(int i = 0; i < frames.Length - 4; i++) {
 
@@ -462,7 +468,7 @@ namespace MP3FileDB {
 
 					// v2.3+ frame header is 10 bytes: 4-byte name, 4-byte size, 2 flag bytes;
 					// payload begins at i + 10.
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("TIT2");
@@ -476,7 +482,7 @@ namespace MP3FileDB {
 	
 					case "TPE1":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 						
 					frameDescriptions.Add("TPE1");
@@ -489,7 +495,7 @@ namespace MP3FileDB {
 
 					case "TALB":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 						
 					frameDescriptions.Add("TALB");
@@ -502,7 +508,7 @@ namespace MP3FileDB {
 
 					case "TYER":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("TYER");
@@ -516,7 +522,7 @@ namespace MP3FileDB {
 
 					case "TDRC":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("TDRC");
@@ -529,7 +535,7 @@ namespace MP3FileDB {
 
 					case "TCON":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("TCON");
@@ -542,7 +548,7 @@ namespace MP3FileDB {
 	
 					case "TRCK":
 
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("TRCK");
@@ -555,7 +561,7 @@ namespace MP3FileDB {
 
 					case "COMM":
 			
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					offSet = i + 10;
 
 					frameDescriptions.Add("COMM");
@@ -567,7 +573,7 @@ namespace MP3FileDB {
 
 					default:
 					
-					v2FrameSize = frames[i+7] + (frames[i+6] << 7) + (frames[i+5] << 14) + (frames[i+4] << 21);
+					v2FrameSize = frames[i+7] + (frames[i+6] << sizeBits) + (frames[i+5] << 2 * sizeBits) + (frames[i+4] << 3 * sizeBits);
 					i += v2FrameSize + 9;
 				
 					break;

@@ -40,31 +40,37 @@ namespace MP3FileDB
 				131072
 				);
 
-			long FileLength = fs.Length;
+			try
+			{
+				long FileLength = fs.Length;
 			
-			if (mp3FileValues.version.StartsWith("1."))
-			{
-				writeV1xTag(fs, mp3FileValues, cellText);
-			}
-			else if (mp3FileValues.version.StartsWith("2.4") || mp3FileValues.version.StartsWith("2.3") || mp3FileValues.version.StartsWith("2.2"))
-			{
-				readTagFlags(fs);
-				updateV2xTag(fs, mp3FileValues, cellText, cellChanged);
-				write2xFile(fs, FileLength);
-			}
-			else if (mp3FileValues.version.Length > 0)
-			{
-				wtrMessage = "Unrecognized file description version; unable to edit";
-			}
-			else if (fs.Length > 0)
-			{
-				writeNewV2xTag(fs, mp3FileValues, cellText, cellChanged);
-				write2xFile(fs, FileLength);
-			}
+				if (mp3FileValues.version.StartsWith("1."))
+				{
+					writeV1xTag(fs, mp3FileValues, cellText);
+				}
+				else if (mp3FileValues.version.StartsWith("2.4") || mp3FileValues.version.StartsWith("2.3") || mp3FileValues.version.StartsWith("2.2"))
+				{
+					readTagFlags(fs);
+					updateV2xTag(fs, mp3FileValues, cellText, cellChanged);
+					write2xFile(fs, FileLength);
+				}
+				else if (mp3FileValues.version.Length > 0)
+				{
+					wtrMessage = "Unrecognized file description version; unable to edit";
+				}
+				else if (fs.Length > 0)
+				{
+					writeNewV2xTag(fs, mp3FileValues, cellText, cellChanged);
+					write2xFile(fs, FileLength);
+				}
 
 
-			fs.Flush();
-			fs.Close();
+				fs.Flush();
+			}
+			finally
+			{
+				fs.Close();
+			}
 		}
 
 
@@ -83,11 +89,11 @@ namespace MP3FileDB
 
 			if (mp3FileValues.version.StartsWith("1."))
 			{
-				sb.Append(cellText[1, 1].PadRight(30,' '));
-				sb.Append(cellText[1, 2].PadRight(30,' '));
-				sb.Append(cellText[1, 3].PadRight(30,' '));
-				sb.Append(cellText[1, 4].PadRight(4,' '));
-				sb.Append(cellText[1, 7].PadRight(30,' '));
+				sb.Append(cellText[1, 1].PadRight(30,' ').Substring(0, 30));
+				sb.Append(cellText[1, 2].PadRight(30,' ').Substring(0, 30));
+				sb.Append(cellText[1, 3].PadRight(30,' ').Substring(0, 30));
+				sb.Append(cellText[1, 4].PadRight(4,' ').Substring(0, 4));
+				sb.Append(cellText[1, 7].PadRight(30,' ').Substring(0, 30));
 			}
 
 			for (int i = 0; i < 124; i++)
@@ -172,7 +178,7 @@ namespace MP3FileDB
 			ArrayList frameInfo;
 			if (!mp3FileValues.version.StartsWith("2.2"))
 			{
-				frameInfo = locateV23PlusFrames(V2Frames, v2ExtHeaderSize);
+				frameInfo = locateV23PlusFrames(V2Frames, v2ExtHeaderSize, mp3FileValues.version);
 			}
 			else
 			{
@@ -316,6 +322,10 @@ namespace MP3FileDB
 				{
 					string str1 = cellChanged[i].ToString();
 					int frameInfoIdx = getFrameInfoIdx(str1, frameInfo);	// id an existing frame
+					if (frameInfoIdx < 0)
+					{
+						continue;	// not in the tag and left empty: nothing to replace or add
+					}
 					int v2FrameSize = (int)frameInfo[frameInfoIdx + 1];		// & retrieve existing frame size
 					int v2FrameOffSet = (int)frameInfo[frameInfoIdx + 2];	// & retrieve existing frame offset
 
@@ -414,10 +424,12 @@ namespace MP3FileDB
 					newFrameSize = cellText[1, cellIdx].Length + 5;
 				}
 
+				// sync-safe 28-bit int for v2.4; a plain 32-bit int for v2.3, and for the new v2.3 tag
+				int sizeBits = mp3FileValues.version.StartsWith("2.4") ? 7 : 8;
 				byte[] newFrameSizeHex = new byte[4];
-				for (int i = 0; i < 4; i++) // convert to 28-bit int
+				for (int i = 0; i < 4; i++)
 				{
-					newFrameSizeHex[i] = (byte) ((newFrameSize >> ((3 - i) * 7)) & 0x7F);
+					newFrameSizeHex[i] = (byte) ((newFrameSize >> ((3 - i) * sizeBits)) & ((1 << sizeBits) - 1));
 					bytesAL.Insert(offSet + 4 + i, newFrameSizeHex[i]);
 				}
 
@@ -511,9 +523,9 @@ namespace MP3FileDB
 				}
 
 				byte[] newFrameSizeHex = new byte[3];
-				for (int i = 0; i < 3; i++) // convert to 21-bit
+				for (int i = 0; i < 3; i++) // convert to a plain 24-bit number
 				{
-					newFrameSizeHex[i] = (byte) ((newFrameSize >> ((2 - i) * 7)) & 0x7F);
+					newFrameSizeHex[i] = (byte) (newFrameSize >> ((2 - i) * 8));
 					bytesAL.Insert(offSet + 3 + i, newFrameSizeHex[i]);
 				}
 
@@ -598,7 +610,7 @@ namespace MP3FileDB
 				{
 					case "TT2":
 
-						int v2FrameSize_TT2 = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TT2 = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TIT2");
@@ -610,7 +622,7 @@ namespace MP3FileDB
 
 					case "TP1":
 
-						int v2FrameSize_TP1 = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TP1 = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TPE1");
@@ -622,7 +634,7 @@ namespace MP3FileDB
 
 					case "TAL":
 
-						int v2FrameSize_TAL = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TAL = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TALB");
@@ -634,7 +646,7 @@ namespace MP3FileDB
 
 					case "TYE":
 
-						int v2FrameSize_TYE = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TYE = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TYER");
@@ -646,7 +658,7 @@ namespace MP3FileDB
 
 					case "TCO":
 
-						int v2FrameSize_TCO = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TCO = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TCON");
@@ -658,7 +670,7 @@ namespace MP3FileDB
 
 					case "TRK":
 
-						int v2FrameSize_TRK = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_TRK = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TRCK");
@@ -670,7 +682,7 @@ namespace MP3FileDB
 
 					case "COM":
 
-						int v2FrameSize_COM = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize_COM = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("COMM");
@@ -683,7 +695,7 @@ namespace MP3FileDB
 					default:
 						// generic read sequence
 
-						int v2FrameSize = (int) frames[i + 5] + (int) (frames[i + 4] << 7) + (int) (frames[i + 3] << 14);
+						int v2FrameSize = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
 						i += v2FrameSize + 5;
 
 						break;
@@ -693,7 +705,7 @@ namespace MP3FileDB
 		}
 
 
-		private ArrayList locateV23PlusFrames(byte[] frames, int v2ExtHeaderSize)
+		private ArrayList locateV23PlusFrames(byte[] frames, int v2ExtHeaderSize, string version)
 		{
 
 			// V2.3 frame layout concepts:
@@ -712,6 +724,9 @@ namespace MP3FileDB
 			// tag = tag header (10) + extended header + frames...
 			// so we read tag header, then read byte[] V2Frames
 
+			// v2.3 frame sizes are plain 32-bit numbers; v2.4 ones are sync-safe, seven bits per byte
+			int sizeBits = version.StartsWith("2.3") ? 8 : 7;
+
 			ArrayList frameInfo = new ArrayList();
 			for (int i = 0; i < frames.Length - 10; i++)
 			{
@@ -726,7 +741,7 @@ namespace MP3FileDB
 				{
 					case "TIT2":
 
-						int v2FrameSize_TIT2 = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TIT2 = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TIT2");
@@ -738,7 +753,7 @@ namespace MP3FileDB
 
 					case "TPE1":
 
-						int v2FrameSize_TPE1 = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TPE1 = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TPE1");
@@ -750,7 +765,7 @@ namespace MP3FileDB
 
 					case "TALB":
 
-						int v2FrameSize_TALB = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TALB = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TALB");
@@ -762,7 +777,7 @@ namespace MP3FileDB
 
 					case "TYER":
 
-						int v2FrameSize_TYER = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TYER = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TYER");
@@ -774,7 +789,7 @@ namespace MP3FileDB
 
 					case "TDRC":
 
-						int v2FrameSize_TDRC = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TDRC = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TDRC");
@@ -785,7 +800,7 @@ namespace MP3FileDB
 
 					case "TCON":
 
-						int v2FrameSize_TCON = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TCON = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TCON");
@@ -797,7 +812,7 @@ namespace MP3FileDB
 
 					case "TRCK":
 
-						int v2FrameSize_TRCK = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_TRCK = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TRCK");
@@ -809,7 +824,7 @@ namespace MP3FileDB
 
 					case "COMM":
 
-						int v2FrameSize_COMM = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize_COMM = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("COMM");
@@ -822,7 +837,7 @@ namespace MP3FileDB
 					default:
 						// generic read sequence
 
-						int v2FrameSize = (int) frames[i + 7] + (int) (frames[i + 6] << 7) + (int) (frames[i + 5] << 14) + (int) (frames[i + 4] << 21);
+						int v2FrameSize = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
 						i += v2FrameSize + 9;		// frame includes 10 byte frame header & outputs size of frame content data only
 
 						break;
@@ -1089,7 +1104,7 @@ namespace MP3FileDB
 				{
 					error = true;
 				}
-				else
+				else if (mp3DataSet.dsMessage != null)	// null when buildDataSet threw
 				{
 					error = false;
 				}
@@ -1132,7 +1147,11 @@ namespace MP3FileDB
 		{
 			try
 			{
-				// delete the db
+				// delete the db; File.Delete alone does not fail for a missing file
+				if (!File.Exists(path))
+				{
+					throw new FileNotFoundException(path);
+				}
 				File.Delete(path);
 				error = false;
 				return "Database deletion successful";

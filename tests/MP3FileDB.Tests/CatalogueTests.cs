@@ -55,6 +55,24 @@ namespace MP3FileDB.Tests
 		}
 
 		[Fact]
+		public void RefreshOfAFolderGoneFromDiskAndARightClickBelowTheNodesLeaveTheTreeWorking()
+		{
+			string dir = Folder("a.mp3");
+			using (MP3FileDBForm form = FormDriver.Open())
+			{
+				TreeNode folder = FormDriver.Select(form, dir, 3);
+				TreeView tree = folder.TreeView;
+				FormDriver.Call(form, "folderTree_MouseDown", tree, new MouseEventArgs(MouseButtons.Right, 1, 5, tree.Height - 5, 0));
+				Assert.Same(folder, tree.SelectedNode);
+
+				Directory.Delete(dir, true);
+				FormDriver.Press(form, "tlRefresh");
+				Assert.Contains(dir, FormDriver.Status(form));
+				Assert.Equal(Cursors.Default, form.Cursor);
+			}
+		}
+
+		[Fact]
 		public void FilterButtonsListBothOnlyTheMp3FilesOrOnlyTheCatalogue()
 		{
 			string dir = Folder("a.mp3", "b.mp3", "c.mp3");
@@ -124,6 +142,21 @@ namespace MP3FileDB.Tests
 				FormDriver.Press(form, "tlDelete");
 				Assert.Equal("File entry delete successful", FormDriver.Status(form));
 				Assert.Equal(new[] { "b.mp3" }, Entries(dir));
+			}
+		}
+
+		[Fact]
+		public void CreateTellsWhyACatalogueHeldOpenElsewhereCouldNotBeWritten()
+		{
+			string dir = Folder("a.mp3");
+			File.WriteAllText(Catalogue(dir), "<MP3FileDB />");
+			using (MP3FileDBForm form = FormDriver.Open())
+			using (new FileStream(Catalogue(dir), FileMode.Open, FileAccess.Read, FileShare.Read))
+			{
+				FormDriver.Select(form, dir, 3);
+				FormDriver.Press(form, "tlCreate");
+				Assert.Contains("MP3FileDB.xml", FormDriver.Status(form));
+				Assert.Equal(System.Drawing.Color.Maroon, FormDriver.Get<Label>(form, "lblMessage").ForeColor);
 			}
 		}
 

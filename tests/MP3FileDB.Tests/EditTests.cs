@@ -44,6 +44,17 @@ namespace MP3FileDB.Tests
 			return Encoding.ASCII.GetString(file).Contains(text);
 		}
 
+		/// <summary>How often the frame is there, and its size bytes read as one plain number.</summary>
+		static int[] Frame(string path, string id)
+		{
+			byte[] file = File.ReadAllBytes(path);
+			string text = Encoding.ASCII.GetString(file);
+			int at = text.IndexOf(id) + id.Length, size = 0;
+			for (int i = at; i < at + id.Length; i++)
+				size = (size << 8) + file[i];
+			return new[] { text.Split(new[] { id }, StringSplitOptions.None).Length - 1, size };
+		}
+
 		[Fact]
 		public void EditedCellsAreSavedIntoTheFile()
 		{
@@ -116,6 +127,54 @@ namespace MP3FileDB.Tests
 			Assert.Equal(new byte[] { (byte)'I', (byte)'D', (byte)'3', 3 }, file.Take(4).ToArray());
 			Assert.Equal(TagFiles.Audio.Concat(new byte[200]), AfterV2Tag(file));
 			Assert.Equal("Someone", Reread(path).Artist);
+		}
+
+		[Fact]
+		public void LongFramesAreFoundAndWrittenInTheirVersionsSizeFormat()
+		{
+			string dir = TagFiles.NewFolder();
+			string art = new string('x', 300), text = new string('c', 200);
+			string v23 = TagFiles.Write(dir, "v23.mp3", TagFiles.V2(3, 16, "TIT2", "Song", "APIC", art, "TPE1", "Band"), TagFiles.Audio);
+			Assert.Equal("File description edit successful", Save(v23, 2, "Crew", 7, text));
+			MP3FileDesc d = Reread(v23);
+			Assert.Equal(new[] { "Song", "Crew", text }, new[] { d.Title, d.Artist, d.Comment });
+			Assert.Equal(new[] { 1, 5 }, Frame(v23, "TPE1"));
+			Assert.Equal(new[] { 1, 205 }, Frame(v23, "COMM"));
+
+			string v22 = TagFiles.Write(dir, "v22.mp3", TagFiles.V2(2, 16, "TT2", "Old", "PIC", art, "TP1", "Band"), TagFiles.Audio);
+			Assert.Equal("File description edit successful", Save(v22, 2, "Crew", 1, text));
+			d = Reread(v22);
+			Assert.Equal(new[] { text, "Crew" }, new[] { d.Title, d.Artist });
+			Assert.Equal(new[] { 1, 5 }, Frame(v22, "TP1"));
+			Assert.Equal(new[] { 1, 201 }, Frame(v22, "TT2"));
+
+			string v24 = TagFiles.Write(dir, "v24.mp3", TagFiles.V2(4, 16, "TIT2", "Song", "APIC", art, "TPE1", "Band"), TagFiles.Audio);
+			Assert.Equal("File description edit successful", Save(v24, 7, text));
+			d = Reread(v24);
+			Assert.Equal(new[] { "Song", "Band", text }, new[] { d.Title, d.Artist, d.Comment });
+		}
+
+		[Fact]
+		public void ClearingAYearTheTagHoldsUnderTheOtherVersionsFrameStillSavesTheRest()
+		{
+			string dir = TagFiles.NewFolder();
+			string path = TagFiles.Write(dir, "tyer.mp3", TagFiles.V2(4, 16, "TIT2", "Four", "TYER", "1999"), TagFiles.Audio);
+			Assert.Equal("File description edit successful", Save(path, 1, "Five", 4, ""));
+			Assert.Equal("Five", Reread(path).Title);
+		}
+
+		[Fact]
+		public void V1ValueLongerThanItsSlotIsCutWithoutMovingTheFieldsAfterIt()
+		{
+			string dir = TagFiles.NewFolder();
+			string path = TagFiles.Write(dir, "v1.mp3", TagFiles.Audio, TagFiles.V1("Old", "Band", "Record", "1999", "Note", 17, 2));
+			string title = "A title of thirty-five characters!!";
+			// The v1.x checks look at the current cell only, here the artist's.
+			Assert.Equal("File description edit successful", Save(path, 1, title, 2, "Crew"));
+			Assert.Equal(TagFiles.Audio.Length + 128, new FileInfo(path).Length);
+			MP3FileDesc d = Reread(path);
+			Assert.Equal(new[] { title.Substring(0, 30), "Crew", "Record", "1999", "2", "Note" },
+				new[] { d.Title, d.Artist, d.Album, d.Year, d.Track, d.Comment });
 		}
 
 		[Fact]

@@ -52,6 +52,8 @@ namespace MP3FileDB.Tests
 				byte[][] secondAndThird = Pages(grid, 2, 3);
 				Assert.Equal(2, secondAndThird.Length);
 				Assert.Equal(all[2], secondAndThird[1]);
+				// A last page of zero prints to the end.
+				Assert.Equal(all.Skip(1), Pages(grid, 2, 0));
 			}
 		}
 

@@ -64,6 +64,21 @@ namespace MP3FileDB.Tests
 		}
 
 		[Fact]
+		public void FrameOf256BytesOrMoreIsSteppedOverByItsVersionsSizeFormat()
+		{
+			string dir = TagFiles.NewFolder();
+			string art = new string('x', 300);
+			foreach (byte major in new byte[] { 2, 3, 4 })
+			{
+				string path = TagFiles.Write(dir, "art" + major + ".mp3", major == 2
+					? TagFiles.V2(2, 16, "TT2", "Song", "PIC", art, "TP1", "Band")
+					: TagFiles.V2(major, 16, "TIT2", "Song", "APIC", art, "TPE1", "Band"), TagFiles.Audio);
+				MP3FileDesc d = Read(path, out MP3FileReader reader);
+				Assert.Equal(new[] { "Song", "Band" }, new[] { d.Title, d.Artist });
+			}
+		}
+
+		[Fact]
 		public void V24YearComesFromTdrcInPlaceOfTyer()
 		{
 			string dir = TagFiles.NewFolder();

@@ -53,13 +53,13 @@ namespace MP3FileDB.Tests
 		{
 			var body = new List<byte>();
 			for (int i = 0; i < frames.Length; i += 2)
-				body.AddRange(major == 2 ? Frame22(frames[i], frames[i + 1]) : Frame23(frames[i], frames[i + 1]));
+				body.AddRange(major == 2 ? Frame22(frames[i], frames[i + 1]) : Frame23(major, frames[i], frames[i + 1]));
 			body.AddRange(new byte[padding]);
 			var tag = new List<byte>(Encoding.ASCII.GetBytes("ID3"));
 			tag.Add(major);
 			tag.Add(0);
 			tag.Add(0);
-			tag.AddRange(SyncSafe(body.Count, 4));
+			tag.AddRange(Size(body.Count, 4, 7));
 			tag.AddRange(body);
 			return tag.ToArray();
 		}
@@ -76,11 +76,12 @@ namespace MP3FileDB.Tests
 			return data.ToArray();
 		}
 
-		static byte[] Frame23(string id, string text)
+		/// <summary>v2.3 frame sizes are plain numbers; v2.4 ones are sync-safe.</summary>
+		static byte[] Frame23(byte major, string id, string text)
 		{
 			byte[] data = Payload(id, text);
 			var f = new List<byte>(Encoding.ASCII.GetBytes(id));
-			f.AddRange(SyncSafe(data.Length, 4));
+			f.AddRange(Size(data.Length, 4, major == 4 ? 7 : 8));
 			f.Add(0);
 			f.Add(0);
 			f.AddRange(data);
@@ -91,16 +92,17 @@ namespace MP3FileDB.Tests
 		{
 			byte[] data = Payload(id, text);
 			var f = new List<byte>(Encoding.ASCII.GetBytes(id));
-			f.AddRange(SyncSafe(data.Length, 3));
+			f.AddRange(Size(data.Length, 3, 8));
 			f.AddRange(data);
 			return f.ToArray();
 		}
 
-		static byte[] SyncSafe(int value, int count)
+		/// <summary>Big-endian, with 7 bits a byte (sync-safe) or 8.</summary>
+		static byte[] Size(int value, int count, int bits)
 		{
 			var b = new byte[count];
 			for (int i = 0; i < count; i++)
-				b[i] = (byte)((value >> ((count - 1 - i) * 7)) & 0x7F);
+				b[i] = (byte)((value >> ((count - 1 - i) * bits)) & ((1 << bits) - 1));
 			return b;
 		}
 
