@@ -103,8 +103,7 @@ namespace MP3FileDB
 
 			tagData[124] = Convert.ToByte(gCode, 10);
 
-			byte zeroTag = new byte();
-			zeroTag = 0x00;
+			byte zeroTag = 0x00;
 			byte trackTag = new byte();
 
 			if(cellText[1, 6] != "")
@@ -163,9 +162,9 @@ namespace MP3FileDB
 			}
 
 			// read entire tag into bytArray 
-			byte[] V2Tag = new byte[V2TagSize + 10];
+			byte[] V2Tag = new byte[v2TagSizeHeader];
 			fs.Seek(0, SeekOrigin.Begin);
-			fs.Read(V2Tag, 0, V2TagSize + 10);
+			fs.Read(V2Tag, 0, v2TagSizeHeader);
 
 			// load bytArray w/ V2Tag
 			bytesAL = new ArrayList(V2Tag);
@@ -239,7 +238,7 @@ namespace MP3FileDB
 			{
 				if (cellChanged[i].ToString() != "File")
 				{
-					int v2FrameSize = addNewV23PlusFrame(cellChanged[i].ToString(), cellText, mp3FileValues, 0);
+					addNewV23PlusFrame(cellChanged[i].ToString(), cellText, mp3FileValues, 0);
 				}
 			}
 
@@ -320,8 +319,8 @@ namespace MP3FileDB
 			{
 				for (int i = 0; i < cellChanged.Count; i++) // for each changed cell 
 				{
-					string str1 = cellChanged[i].ToString();
-					int frameInfoIdx = getFrameInfoIdx(str1, frameInfo);	// id an existing frame
+					string frameName = cellChanged[i].ToString();
+					int frameInfoIdx = getFrameInfoIdx(frameName, frameInfo);	// id an existing frame
 					if (frameInfoIdx < 0)
 					{
 						continue;	// not in the tag and left empty: nothing to replace or add
@@ -330,14 +329,14 @@ namespace MP3FileDB
 					int v2FrameOffSet = (int)frameInfo[frameInfoIdx + 2];	// & retrieve existing frame offset
 
 					// if v2.3 or v2.4, prepare for new frame add
-					if (!mp3FileValues.version.StartsWith("2.2") && cellChanged.Contains(str1)) // is it an old one?
+					if (!mp3FileValues.version.StartsWith("2.2") && cellChanged.Contains(frameName)) // is it an old one?
 					{
 						if (v2FrameSize > 0) // yes delete existing frame
 						{
 							checkFrameBounds(v2FrameOffSet, v2FrameSize + 10);
 							bytesAL.RemoveRange(v2FrameOffSet, v2FrameSize + 10);	// removes frame data incl. 10-byte frame header
 							v2TagSize = v2TagSize - (v2FrameSize + 10);
-							resetFrameInfo(frameInfo, str1, v2FrameSize, "delete", mp3FileValues, 0);
+							resetFrameInfo(frameInfo, frameName, v2FrameSize, "delete", mp3FileValues, 0);
 						}
 						else
 						{
@@ -345,23 +344,23 @@ namespace MP3FileDB
 						}
 			
 						// now add new frame
-						int addedFrameSize = addNewV23PlusFrame(str1, cellText, mp3FileValues, v2ExtHeaderSize);
+						int addedFrameSize = addNewV23PlusFrame(frameName, cellText, mp3FileValues, v2ExtHeaderSize);
 						if (addedFrameSize > 0)
 						{
 							v2TagSize = v2TagSize + addedFrameSize + 10;
-							resetFrameInfo(frameInfo, str1, addedFrameSize, "add", mp3FileValues, v2ExtHeaderSize);
+							resetFrameInfo(frameInfo, frameName, addedFrameSize, "add", mp3FileValues, v2ExtHeaderSize);
 						}
 					}
 
 					// if v2.2 prepare for new frame add
-					if (mp3FileValues.version.StartsWith("2.2") && cellChanged.Contains(str1)) // is it an old one?
+					if (mp3FileValues.version.StartsWith("2.2") && cellChanged.Contains(frameName)) // is it an old one?
 					{
 						if (v2FrameSize > 0) // yes delete existing frame
 						{
 							checkFrameBounds(v2FrameOffSet + 4, v2FrameSize + 6);
 							bytesAL.RemoveRange(v2FrameOffSet + 4, v2FrameSize + 6);	// removes frame data incl. 6-byte frame header
 							v2TagSize = v2TagSize - (v2FrameSize + 6);					// reduce V2 tag size length by removed frame data length
-							resetFrameInfo(frameInfo, str1, v2FrameSize, "delete", mp3FileValues, 0);
+							resetFrameInfo(frameInfo, frameName, v2FrameSize, "delete", mp3FileValues, 0);
 						}
 						else
 						{
@@ -369,11 +368,11 @@ namespace MP3FileDB
 						}
 
 						// now add new frame  
-						int addedFrameSize = addNewV22Frame(str1, cellText);
+						int addedFrameSize = addNewV22Frame(frameName, cellText);
 						if (addedFrameSize > 0)
 						{
 							v2TagSize = v2TagSize + addedFrameSize + 6;					// update tag size with added frame size
-							resetFrameInfo(frameInfo, str1, addedFrameSize, "add", mp3FileValues, 0);
+							resetFrameInfo(frameInfo, frameName, addedFrameSize, "add", mp3FileValues, 0);
 						}
 					}
 
@@ -475,32 +474,32 @@ namespace MP3FileDB
 
 			int offSet = 10;
 
-			string str1 = "";
+			string v22FrameName = "";
 			switch (frameName)
 			{
 				case "TIT2":
-					str1 = "TT2";
+					v22FrameName = "TT2";
 					break;
 				case "TPE1":
-					str1 = "TP1";
+					v22FrameName = "TP1";
 					break;
 				case "TALB":
-					str1 = "TAL";
+					v22FrameName = "TAL";
 					break;
 				case "TYER":
-					str1 = "TYE";
+					v22FrameName = "TYE";
 					break;
 				case "TDRC":
-					str1 = "TYE";
+					v22FrameName = "TYE";
 					break;
 				case "TCON":
-					str1 = "TCO";
+					v22FrameName = "TCO";
 					break;
 				case "TRCK":
-					str1 = "TRK";
+					v22FrameName = "TRK";
 					break;
 				case "COMM":
-					str1 = "COM";
+					v22FrameName = "COM";
 					break;
 			}
 
@@ -509,9 +508,9 @@ namespace MP3FileDB
 			int newFrameSize = 0;
 			if (cellText[1, cellIdx].Length > 0)	// stick it in!
 			{
-				bytesAL.Insert(offSet, Convert.ToByte(str1[0]));
-				bytesAL.Insert(offSet + 1, Convert.ToByte(str1[1]));
-				bytesAL.Insert(offSet + 2, Convert.ToByte(str1[2]));
+				bytesAL.Insert(offSet, Convert.ToByte(v22FrameName[0]));
+				bytesAL.Insert(offSet + 1, Convert.ToByte(v22FrameName[1]));
+				bytesAL.Insert(offSet + 2, Convert.ToByte(v22FrameName[2]));
 
 				if (frameName != "COMM")
 				{
@@ -582,8 +581,7 @@ namespace MP3FileDB
 
 		private int getFrameInfoIdx(string frameName, ArrayList frameInfo)
 		{
-			int retrIdx = frameInfo.IndexOf(frameName);
-			return retrIdx;
+			return frameInfo.IndexOf(frameName);
 		}
 
 
@@ -594,7 +592,7 @@ namespace MP3FileDB
 			ArrayList frameInfo = new ArrayList();
 			for (int i = 0; i < frames.Length - 6; i++)
 			{
-				string str1 = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]).ToString() +  Convert.ToChar(frames[i+2]).ToString() + Convert.ToChar(frames[i+3]).ToString();
+				string frameName = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]).ToString() +  Convert.ToChar(frames[i+2]).ToString() + Convert.ToChar(frames[i+3]).ToString();
 
 				if (frames[i] + frames[i + 1] + frames[i + 2] + frames[i + 3] == 0)
 				{
@@ -603,14 +601,14 @@ namespace MP3FileDB
 
 				if (frames[i + 3] == 0)
 				{
-					str1 = str1.Substring(0, 3);
+					frameName = frameName.Substring(0, 3);
 				}
 			
-				switch (str1)
+				switch (frameName)
 				{
 					case "TT2":
 
-						int v2FrameSize_TT2 = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TT2 = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TIT2");
@@ -622,7 +620,7 @@ namespace MP3FileDB
 
 					case "TP1":
 
-						int v2FrameSize_TP1 = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TP1 = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TPE1");
@@ -634,7 +632,7 @@ namespace MP3FileDB
 
 					case "TAL":
 
-						int v2FrameSize_TAL = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TAL = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TALB");
@@ -646,7 +644,7 @@ namespace MP3FileDB
 
 					case "TYE":
 
-						int v2FrameSize_TYE = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TYE = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TYER");
@@ -658,7 +656,7 @@ namespace MP3FileDB
 
 					case "TCO":
 
-						int v2FrameSize_TCO = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TCO = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TCON");
@@ -670,7 +668,7 @@ namespace MP3FileDB
 
 					case "TRK":
 
-						int v2FrameSize_TRK = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_TRK = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("TRCK");
@@ -682,7 +680,7 @@ namespace MP3FileDB
 
 					case "COM":
 
-						int v2FrameSize_COM = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize_COM = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						offSet = i + 6;
 
 						frameInfo.Add("COMM");
@@ -695,7 +693,7 @@ namespace MP3FileDB
 					default:
 						// generic read sequence
 
-						int v2FrameSize = (int) frames[i + 5] + (int) (frames[i + 4] << 8) + (int) (frames[i + 3] << 16);
+						int v2FrameSize = frames[i + 5] + (frames[i + 4] << 8) + (frames[i + 3] << 16);
 						i += v2FrameSize + 5;
 
 						break;
@@ -730,18 +728,18 @@ namespace MP3FileDB
 			ArrayList frameInfo = new ArrayList();
 			for (int i = 0; i < frames.Length - 10; i++)
 			{
-				string str1 = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]).ToString() +  Convert.ToChar(frames[i+2]).ToString() + Convert.ToChar(frames[i+3]).ToString();
+				string frameName = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]).ToString() +  Convert.ToChar(frames[i+2]).ToString() + Convert.ToChar(frames[i+3]).ToString();
 
 				if (frames[i] + frames[i + 1] + frames[i + 2] + frames[i + 3] == 0)
 				{
 					break;
 				}
 			
-				switch (str1)
+				switch (frameName)
 				{
 					case "TIT2":
 
-						int v2FrameSize_TIT2 = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TIT2 = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TIT2");
@@ -753,7 +751,7 @@ namespace MP3FileDB
 
 					case "TPE1":
 
-						int v2FrameSize_TPE1 = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TPE1 = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TPE1");
@@ -765,7 +763,7 @@ namespace MP3FileDB
 
 					case "TALB":
 
-						int v2FrameSize_TALB = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TALB = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TALB");
@@ -777,7 +775,7 @@ namespace MP3FileDB
 
 					case "TYER":
 
-						int v2FrameSize_TYER = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TYER = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TYER");
@@ -789,7 +787,7 @@ namespace MP3FileDB
 
 					case "TDRC":
 
-						int v2FrameSize_TDRC = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TDRC = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TDRC");
@@ -800,7 +798,7 @@ namespace MP3FileDB
 
 					case "TCON":
 
-						int v2FrameSize_TCON = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TCON = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TCON");
@@ -812,7 +810,7 @@ namespace MP3FileDB
 
 					case "TRCK":
 
-						int v2FrameSize_TRCK = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_TRCK = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("TRCK");
@@ -824,7 +822,7 @@ namespace MP3FileDB
 
 					case "COMM":
 
-						int v2FrameSize_COMM = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize_COMM = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						offSet = i + 10 + v2ExtHeaderSize;
 
 						frameInfo.Add("COMM");
@@ -837,7 +835,7 @@ namespace MP3FileDB
 					default:
 						// generic read sequence
 
-						int v2FrameSize = (int) frames[i + 7] + (int) (frames[i + 6] << sizeBits) + (int) (frames[i + 5] << 2 * sizeBits) + (int) (frames[i + 4] << 3 * sizeBits);
+						int v2FrameSize = frames[i + 7] + (frames[i + 6] << sizeBits) + (frames[i + 5] << 2 * sizeBits) + (frames[i + 4] << 3 * sizeBits);
 						i += v2FrameSize + 9;		// frame includes 10 byte frame header & outputs size of frame content data only
 
 						break;
@@ -900,12 +898,12 @@ namespace MP3FileDB
 			if (action == "delete")
 			{
 				frameInfoIdx = frameInfo.IndexOf(frameName);
-				int F1_1_Offset = (int) frameInfo[frameInfoIdx + 2];
+				int deletedFrameOffSet = (int) frameInfo[frameInfoIdx + 2];
 				frameInfo.RemoveRange(frameInfoIdx, 3);
 
 				for (int i = 0; i < frameInfo.Count; i = i + 3) // adjust the rest
 				{
-					if ((int) frameInfo[i + 2] > F1_1_Offset)
+					if ((int) frameInfo[i + 2] > deletedFrameOffSet)
 					{
 						frameInfo[i + 2] = (int) frameInfo[i + 2] - v2FrameSize - v2FrameLocatorLength;
 					}
