@@ -101,13 +101,13 @@ namespace MP3FileDB {
 
 			rdrMessage = "This is a version 2." + bytes[3] + "." + bytes[4] + " file description";
 
-			bool version2 = false;
+			bool version22 = false;
 
 			if(bytes[3] == 2) {
-				version2 = true;
+				version22 = true;
 			}
 			else {
-				version2 = false;
+				version22 = false;
 			}
 			
 			// Sizes are sync-safe: seven bits per byte. Bytes 00 00 02 01 give 2*128 + 1 = 257.
@@ -126,7 +126,7 @@ namespace MP3FileDB {
 			
 			// Version 2.2 has no extended header; for later versions the flag bit selects reading
 			// its length from bytes 10 to 13.
-			if(tagFlags[1] && version2 == false) {
+			if(tagFlags[1] && version22 == false) {
 				extendedHeaderLength = bytes[13] + (bytes[12] << 7) + (bytes[11] << 14) + (bytes[10] << 21);
 
 				if(extendedHeaderLength > size) {
@@ -140,7 +140,7 @@ namespace MP3FileDB {
 			byte[] frames = new byte[size - extendedHeaderLength];
 			fs.Read(frames, 0, size - extendedHeaderLength);
 			ArrayList frameDescriptions;
-			if(version2 == false) {
+			if(version22 == false) {
 				frameDescriptions = locateV23PlusFrames(frames);
 			}
 			else {
@@ -186,15 +186,15 @@ namespace MP3FileDB {
 				}
 			}
 			
-			string stuff = sb.ToString();
+			string tagText = sb.ToString();
 			
 			// Fixed v1 layout: TAG(3) title(30) artist(30) album(30) year(4) comment(30) genre(1),
 			// 128 bytes total.
-			if(stuff.Substring(0, 3) == "TAG") {
-				setFields("TIT2", stuff.Substring(3, 30).Trim());
-				setFields("TPE1", stuff.Substring(33, 30).Trim());
-            		setFields("TALB", stuff.Substring(63, 30).Trim());
-				setFields("TYER", stuff.Substring(93, 4).Trim());
+			if(tagText.Substring(0, 3) == "TAG") {
+				setFields("TIT2", tagText.Substring(3, 30).Trim());
+				setFields("TPE1", tagText.Substring(33, 30).Trim());
+            		setFields("TALB", tagText.Substring(63, 30).Trim());
+				setFields("TYER", tagText.Substring(93, 4).Trim());
 
 				// A zero at byte 125 marks v1.1, where the last comment byte holds the track
 				// number and the comment shrinks to 28 characters.
@@ -202,7 +202,7 @@ namespace MP3FileDB {
 					rdrMessage = "This is a version 1.1 file description";
 					version = "1.1";
 
-					setFields("COMM", stuff.Substring(97, 28).Trim());
+					setFields("COMM", tagText.Substring(97, 28).Trim());
 					
 					if(bytes[126] != 0) {
 						setFields("TRCK", bytes[126].ToString().Trim());
@@ -215,7 +215,7 @@ namespace MP3FileDB {
 					rdrMessage = "This is a version 1.0 file description";
 					version = "1.0";				
 
-					setFields("COMM", stuff.Substring(97, 30).Trim());
+					setFields("COMM", tagText.Substring(97, 30).Trim());
 					setFields("TRCK", "");
 				}
 
@@ -290,27 +290,13 @@ namespace MP3FileDB {
 		private ArrayList	locateV22Frames(byte[] frames) {
 			ArrayList	frameDescriptions = new ArrayList();
 
-			char		frameChar0, frameChar1, frameChar2, frameChar3;
-			string		frameCharString0, frameCharString1, frameCharString2,
-						frameCharString3, frameName;
+			string		frameName;
 			int			v2FrameSize;
 
 			// The scan stops four bytes short so the four-byte name read never leaves the array.
 			for(int i = 0; i < frames.Length - 4; i++) {
 
-				frameChar0 = Convert.ToChar(frames[i]);
-				frameCharString0 = frameChar0.ToString();
-
-				frameChar1 = Convert.ToChar(frames[i+1]);
-				frameCharString1 = frameChar1.ToString();
-
-				frameChar2 = Convert.ToChar(frames[i+2]);
-				frameCharString2 = frameChar2.ToString();
-
-				frameChar3 = Convert.ToChar(frames[i+3]);
-				frameCharString3 = frameChar3.ToString();
-
-				frameName = frameCharString0 + frameCharString1 + frameCharString2 + frameCharString3;
+				frameName = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]) + Convert.ToChar(frames[i+2]) + Convert.ToChar(frames[i+3]);
 		
 				// Four zero bytes mark padding after the last frame.
 				if(frames[i] + frames[i+1] + frames[i+2] + frames[i+3] == 0) {
@@ -435,28 +421,14 @@ namespace MP3FileDB {
 		private ArrayList	locateV23PlusFrames(byte[] frames) {
 			ArrayList	frameDescriptions = new ArrayList();
 
-			char		frameChar0, frameChar1, frameChar2, frameChar3;
-			string		frameCharString0, frameCharString1, frameCharString2,
-						frameCharString3, frameName;
+			string		frameName;
 			int			v2FrameSize;
 			// v2.3 frame sizes are plain 32-bit numbers; v2.4 ones are sync-safe, seven bits per byte.
 			int			sizeBits = version.StartsWith("2.3") ? 8 : 7;
 
 			for(int i = 0; i < frames.Length - 4; i++) {
 
-				frameChar0 = Convert.ToChar(frames[i]);
-				frameCharString0 = frameChar0.ToString();
-
-				frameChar1 = Convert.ToChar(frames[i+1]);
-				frameCharString1 = frameChar1.ToString();
-
-				frameChar2 = Convert.ToChar(frames[i+2]);
-				frameCharString2 = frameChar2.ToString();
-
-				frameChar3 = Convert.ToChar(frames[i+3]);
-				frameCharString3 = frameChar3.ToString();
-
-				frameName = frameCharString0 + frameCharString1 + frameCharString2 + frameCharString3;
+				frameName = Convert.ToChar(frames[i]).ToString() + Convert.ToChar(frames[i+1]) + Convert.ToChar(frames[i+2]) + Convert.ToChar(frames[i+3]);
 		
 				if(frames[i] + frames[i+1] + frames[i+2] + frames[i+3] == 0) {
 					break;
