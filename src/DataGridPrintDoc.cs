@@ -84,8 +84,6 @@ namespace MP3FileDB{
         protected override void OnPrintPage(PrintPageEventArgs e){
             base.OnPrintPage (e);
 
-            x = (e.PageSettings.Margins.Left);
-            y = (e.PageSettings.Margins.Top);
             Brush drawBrush = Brushes.Black;
 
             x = e.PageSettings.Margins.Left;
