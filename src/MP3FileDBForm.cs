@@ -121,8 +121,7 @@ namespace MP3FileDB
             }
 			
 			//Set toolbar location and image list
-			Point pt = new Point(160, 0);
-			toolBar1.Location = pt;
+			toolBar1.Location = new Point(160, 0);
 			toolBar1.ImageList = btnIcons;
 			tlView.ImageIndex = 0;
 			tlPlay.ImageIndex = 1;
@@ -483,9 +482,9 @@ namespace MP3FileDB
 		{
 			MessageBoxButtons buttons = MessageBoxButtons.YesNoCancel;
 			DialogResult result;
-			string msg1 = "Are you sure you want the delete the mp3 database?";
-			string msg2 = "Delete MP3 Database";
-			result = MessageBox.Show(this,msg1,msg2,buttons);
+			string text = "Are you sure you want the delete the mp3 database?";
+			string caption = "Delete MP3 Database";
+			result = MessageBox.Show(this,text,caption,buttons);
 			// Only Yes deletes. No and Cancel both just return focus to the tree.
 			if (result == System.Windows.Forms.DialogResult.Yes)
 			{
@@ -500,13 +499,13 @@ namespace MP3FileDB
 				}
 				else
 				{
-					string[] mp3fileNames = Directory.GetFiles(path);
-					int mp3FileNameCount = mp3fileNames.Length;
+					string[] fileNames = Directory.GetFiles(path);
+					int fileNameCount = fileNames.Length;
 					// The loop ends after the first catalogue found, because setting i to 0 lets
 					// the decrement finish it. The file name match ignores case.
-					for (int i = mp3FileNameCount-1; i >= 0; i--)
+					for (int i = fileNameCount-1; i >= 0; i--)
 					{
-						if (mp3fileNames[i].ToUpper().EndsWith("MP3FILEDB.XML"))
+						if (fileNames[i].ToUpper().EndsWith("MP3FILEDB.XML"))
 						{
 							message = workflow.deleteDB(path+@"\MP3FileDB.xml");
 							i = 0;
@@ -557,14 +556,13 @@ namespace MP3FileDB
 			string message =  workflow.deleteEntry(path, mp3DescRecord);
 			//Remove from displayed data
 			DataSet ds = (DataSet)dataGrid1.DataSource;
-			// columnNumber is also 0 here, so this is the first table.
-			DataTable table = ds.Tables[columnNumber];
-			DataView view1 = new DataView(table);
+			DataTable table = ds.Tables[0];
+			DataView view = new DataView(table);
 			// DataView.Find needs a sort on the searched column. Deleting through the view removes
 			// the row from the bound table, so the grid drops it.
-			view1.Sort = "File";
-			int index = view1.Find(mp3DescRecord.File);
-			view1.Delete(index);
+			view.Sort = "File";
+			int index = view.Find(mp3DescRecord.File);
+			view.Delete(index);
 			Cursor = Cursors.Default;
 			setLabel(workflow.error, message);
 			if (dataGrid1.VisibleRowCount > 0)
@@ -1288,8 +1286,7 @@ namespace MP3FileDB
 				}
 				else if (playlistItems.Count > 0)
 				{
-					ArrayList newPlaylistItems = new ArrayList(playlistItems);
-					playlistItems = newPlaylistItems;
+					playlistItems = new ArrayList(playlistItems);
 					lstPlaylist.BeginUpdate();
 					setPlaylistSource();
 					// The selection stays at the removed position, or moves to the new last item
@@ -1695,16 +1692,16 @@ namespace MP3FileDB
 			// and "None" clears the cell.
 			if (dataGrid1.CurrentCell.ColumnNumber == 5 && !dataGrid1.ReadOnly)
 			{
-				Form genre = new GenreSelectForm(dataGrid1[0,dataGrid1.CurrentCell.ColumnNumber].ToString());
-				genre.ShowDialog();
-				string i = genre.Text;
-				if (i == "None")
+				Form genreForm = new GenreSelectForm(dataGrid1[0,dataGrid1.CurrentCell.ColumnNumber].ToString());
+				genreForm.ShowDialog();
+				string genreName = genreForm.Text;
+				if (genreName == "None")
 				{
 					dataGrid1[0,dataGrid1.CurrentCell.ColumnNumber] = "";
 				}
 				else
 				{
-					dataGrid1[0,dataGrid1.CurrentCell.ColumnNumber] = i;
+					dataGrid1[0,dataGrid1.CurrentCell.ColumnNumber] = genreName;
 				}
 				DataGridCell cell = new DataGridCell(0,5);
 				dataGrid1.CurrentCell = cell;
@@ -1875,8 +1872,8 @@ namespace MP3FileDB
 								 error = true;
 								 Form genreForm = new GenreSelectForm();
 								 genreForm.ShowDialog();
-								 string i = genreForm.Text;
-								 dataGrid1[0,5] = i;
+								 string genreName = genreForm.Text;
+								 dataGrid1[0,5] = genreName;
 								 DataGridCell genreCell = new DataGridCell(0,5);
 								 dataGrid1.CurrentCell = genreCell;
 							 }
