@@ -56,8 +56,7 @@ namespace MP3FileDB
 			MP3DataSet mp3DataSet = new MP3DataSet();
 			try
 			{
-				DataSet mp3Ds = mp3DataSet.buildDataSet(path);
-				return mp3Ds;
+				return mp3DataSet.buildDataSet(path);
 			}
 			catch
 			{
